@@ -1,0 +1,8 @@
+namespace BELTETRA.Organizer.Core.Command
+{
+	public enum CommandStatus
+	{
+		Success,
+		Failed
+	}
+}

@@ -1,0 +1,10 @@
+namespace BELTETRA.Organizer.Core.Command
+{
+	public interface ICommand<TResult>
+	{
+		TResult Execute(ICommandContext context);
+		
+		void InvokeEvents();
+		string Description { get; }
+	}
+}

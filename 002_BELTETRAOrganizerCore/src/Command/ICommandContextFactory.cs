@@ -1,0 +1,7 @@
+namespace BELTETRA.Organizer.Core.Command
+{
+    public interface ICommandContextFactory
+    {
+        ICommandContext CreateContext();
+    }
+}

@@ -1,0 +1,9 @@
+using BELTETRA.Organizer.Core.ProgressMonitoring;
+
+namespace BELTETRA.Organizer.Core.Command
+{
+	public interface IMonitorableCommand : ICommand
+	{
+		IMonitorable Monitorable { get; }
+	}
+}

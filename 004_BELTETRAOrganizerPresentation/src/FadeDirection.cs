@@ -1,0 +1,11 @@
+namespace BELTETRA.Organizer.Presentation
+{
+    /// <summary>
+    /// Direction of a fade animation: in shows, out hides.
+    /// </summary>
+    internal enum FadeDirection
+    {
+        FadeIn, 
+        FadeOut
+    }
+}

@@ -1,0 +1,48 @@
+using BELTETRA.Organizer.Persistence.NHibernate;
+using FluentNHibernate.Cfg;
+using FluentNHibernate.Cfg.Db;
+using NHibernate.Cfg;
+
+namespace BELTETRA.Organizer.Slideshow.itor
+{
+    /// <summary>
+    /// Test configuration that uses the hbm XML mappings from this assembly against an in-memory
+    /// SQLite database. Each connection gets its own empty database.
+    /// </summary>
+    public class FluentConfigurator : INHibConfigurator
+    {
+        public Configuration CreateConfiguration()
+        {
+            var cfg = Fluently.Configure()
+                .Database(SQLiteConfiguration.Standard.InMemory())
+                .Mappings(m => m.HbmMappings.AddFromAssemblyOf<FluentConfigurator>())
+                .BuildConfiguration();
+           
+            // NHibernate needs a proxy factory. It is named here by assembly-qualified name, so
+            // that assembly must be loadable at run time.
+            cfg.SetProperty("proxyfactory.factory_class",
+                "NHibernate.ByteCode.LinFu.ProxyFactoryFactory, NHibernate.ByteCode.LinFu");
+            return cfg;
+        }
+    }
+
+    /// <summary>
+    /// Same setup, but uses the fluent class maps for pictures and shows instead of hbm files.
+    /// </summary>
+    public class FluentConfigurator2 : INHibConfigurator
+    {
+        public Configuration CreateConfiguration()
+        {
+            var cfg = Fluently.Configure()
+                .Database(SQLiteConfiguration.Standard.InMemory())
+                .Mappings(m => m
+                    .FluentMappings
+                    .Add<PictureEntityMap>()
+                    .Add<SlideshowEntityMap>())
+                .BuildConfiguration();
+            cfg.SetProperty("proxyfactory.factory_class",
+                "NHibernate.ByteCode.LinFu.ProxyFactoryFactory, NHibernate.ByteCode.LinFu");
+            return cfg;
+        }
+    }
+}
