@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Core;
 using BELTETRA.Organizer.Core.Database;
 using BELTETRA.Organizer.Core.Persistence;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using BELTETRA.Core;
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using log4net;
 
 namespace BELTETRA.Organizer.Core.Database {

@@ -1,4 +1,4 @@
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 
 namespace BELTETRA.Organizer.Core.DragDrop {
     /// <summary>

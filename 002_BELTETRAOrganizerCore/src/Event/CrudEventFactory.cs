@@ -1,6 +1,6 @@
 using System;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 
 namespace BELTETRA.Organizer.Core.Event {
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Core.Exceptions;
 
 namespace BELTETRA.Organizer.Core.Event {

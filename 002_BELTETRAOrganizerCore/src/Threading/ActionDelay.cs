@@ -1,5 +1,5 @@
 using System;
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 
 namespace BELTETRA.Organizer.Core.Threading
 {

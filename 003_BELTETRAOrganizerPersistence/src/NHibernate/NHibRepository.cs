@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Core.Persistence;
 
 using global::NHibernate;

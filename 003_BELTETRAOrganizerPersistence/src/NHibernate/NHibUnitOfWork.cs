@@ -1,6 +1,6 @@
 using System.Data;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Core.Persistence;
 
 using global::NHibernate;

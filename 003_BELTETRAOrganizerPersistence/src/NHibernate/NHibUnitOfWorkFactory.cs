@@ -1,7 +1,7 @@
 using System.Data;
 using System.Data.SQLite;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 
 using BELTETRA.Organizer.Core.InversionOfControl;
 using BELTETRA.Organizer.Core.Persistence;

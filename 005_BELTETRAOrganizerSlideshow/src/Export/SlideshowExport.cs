@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Slideshow.Model;
 
 namespace BELTETRA.Organizer.Slideshow.Export

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Core.Persistence;
 using BELTETRA.Organizer.Core.Query;
 using global::NHibernate;

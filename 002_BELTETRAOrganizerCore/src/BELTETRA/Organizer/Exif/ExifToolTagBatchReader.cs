@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 using BELTETRA.Organizer.Core.ProgressMonitoring;
 
 namespace BELTETRA.Organizer.Exif {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 
-using BELTETRA.Core.Check;
+using static BELTETRA.Core.Check;
 
 namespace BELTETRA.Organizer.Exif {
     /// <summary>

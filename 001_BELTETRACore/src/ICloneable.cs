@@ -1,0 +1,10 @@
+namespace BELTETRA.Core
+{
+    /// <summary>
+    /// Typed clone.
+    /// </summary>
+    public interface ICloneable<T>
+    {
+        T Clone();
+    }
+}
