@@ -6,7 +6,7 @@ namespace BELTETRA.Core
     /// <summary>
     /// Helps with generics problems.
     /// </summary>
-    public class GenericsHelper
+    public static class GenericsHelper
     {
         /// <summary>
         /// Creates a typed generic with one generic type.
@@ -118,7 +118,7 @@ namespace BELTETRA.Core
         /// <param name="parentType">Parent type.</param>
         /// <param name="type">Target type.</param>
         /// <returns>True if type is of parent type.</returns>
-        public static bool IsOfType(Type parentType, Type type)
+        public static bool IsOfType(this Type parentType, Type type)
         {
             // Both arguments are required; there is no "null is of no type" answer.
             if (parentType == null || type == null)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BELTETRA.Core.Logging;
 
 namespace BELTETRA.Organizer.Core.Event
 {

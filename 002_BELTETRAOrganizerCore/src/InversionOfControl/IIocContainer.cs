@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Practices.Unity;
 
 namespace BELTETRA.Organizer.Core.InversionOfControl
 {

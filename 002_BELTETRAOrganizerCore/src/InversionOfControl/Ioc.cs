@@ -1,7 +1,7 @@
 namespace BELTETRA.Organizer.Core.InversionOfControl
 {
     using System.Collections.Generic;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Wrapper class for service location and registration.

@@ -1,7 +1,8 @@
 using System;
 using System.Linq;
 using BELTETRA.Core;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace BELTETRA.Organizer.Core.InversionOfControl
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using BELTETRA.Core;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace BELTETRA.Organizer.Core.InversionOfControl
 {
@@ -65,7 +65,7 @@ namespace BELTETRA.Organizer.Core.InversionOfControl
 			return constructor.GetParameters ().Where (p => p.ParameterType.IsOfType (valueType)).FirstOrDefault ();
 		}
 
-		private IList<Microsoft.Practices.Unity.ParameterOverride> PrepareOverrides<T>(IList<ParameterOverride> overrides)
+		private IList<Unity.Resolution.ParameterOverride> PrepareOverrides<T>(IList<ParameterOverride> overrides)
 		{
 			// make sure to resolve parameters before doing any resolving or calls to "GetConstructors" will fail
 			foreach (var parameterOverride in overrides.Where (o => string.IsNullOrEmpty (o.Parameter)))
@@ -73,7 +73,7 @@ namespace BELTETRA.Organizer.Core.InversionOfControl
 				FindParameterName<T> (parameterOverride);
 			}
 
-			return overrides.Select (o => new Microsoft.Practices.Unity.ParameterOverride (o.Parameter, o.Value)).ToList ();
+			return overrides.Select (o => new Unity.Resolution.ParameterOverride (o.Parameter, o.Value)).ToList ();
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using AutoMapper;
 using BELTETRA.Core;
@@ -40,15 +41,22 @@ namespace BELTETRA.Organizer.Core.Persistence
 			}
 		}
 
+		private static readonly List<Action<IMapperConfigurationExpression>> maps = new List<Action<IMapperConfigurationExpression>>();
+		private static IMapper Mapper { get; set; }
+
 		/// <summary>
-		/// AutoMapper's static Mapper is global, so these maps affect every converter.
+		/// The maps are kept for all converters, so these maps affect every converter.
 		/// </summary>
 		protected virtual void MapTwoWay<TEntity, TModel> () 
 			where TEntity : Entity
 			where TModel : ModelBase
 		{
-			Mapper.CreateMap <TModel, TEntity>();
-			Mapper.CreateMap <TEntity, TModel>();
+			lock (maps)
+			{
+				maps.Add(c => c.CreateMap <TModel, TEntity>());
+				maps.Add(c => c.CreateMap <TEntity, TModel>());
+				Mapper = new MapperConfiguration(c => maps.ForEach(map => map(c))).CreateMapper();
+			}
 		}
 
 		/// <summary>

@@ -2,8 +2,6 @@ using BELTETRA.Organizer.Core.Command;
 using System.Collections.Generic;
 using System;
 using BELTETRA.Core;
-using BELTETRA.Core.System;
-using BELTETRA.Organizer.Core.Backup;
 
 namespace BELTETRA.Organizer.Core.Sync
 {
