@@ -172,7 +172,7 @@ namespace BELTETRA.Core
         public static bool IsNullable(Type type)
         {
             // Reference types and Nullable<T> can hold null; every other value type cannot.
-            return type.IsClass || IsNullableType(type);
+            return type.IsClass || type.IsInterface || IsNullableType(type);
         }
     }
 }

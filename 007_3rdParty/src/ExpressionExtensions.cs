@@ -164,6 +164,9 @@ namespace _3rdParty
         }
         public static NewExpression ReplaceParameter(this NewExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
+            // An ordinary construction has no members, and Expression.New rejects null members.
+            if (expression.Members == null)
+                return Expression.New(expression.Constructor, ReplaceParameter(expression.Arguments, oldParameter, newParameter));
             // Members are passed through so anonymous-type constructions keep their property
             // mapping.
             return Expression.New(

@@ -128,15 +128,20 @@ namespace BELTETRA.Core.PropertyAccess
         /// <returns>Condition expression.</returns>
         public static Expression CreateConditionExpression<TModel>(Expression accessExpression, PropertyPath<TModel> path, int index, int depth)
         {
-            // Stops at depth, or at a property that cannot be null, since it cannot break the
-            // chain.
-            if (index == depth || !GenericsHelper.IsNullable(path.PropertyInfos.ElementAt<PropertyInfo>(index).PropertyType))
+            // Stops at depth.
+            if (index == depth)
             {
                 return Expression.Constant(true);
             }
 
             // Each level accesses one more segment of the path from the previous access.
             accessExpression = Expression.Property(accessExpression, path.PathParts[index]);
+
+            // A property that cannot be null cannot break the chain, but the links after it can.
+            if (!GenericsHelper.IsNullable(path.PropertyInfos.ElementAt<PropertyInfo>(index).PropertyType))
+            {
+                return CreateConditionExpression(accessExpression, path, index + 1, depth);
+            }
 
             // Yields false at the first null link and otherwise checks the remaining links; for
             // "A.B" it checks A, then A.B.
