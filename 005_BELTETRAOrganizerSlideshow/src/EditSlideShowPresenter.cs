@@ -16,7 +16,7 @@ using BELTETRA.Organizer.Slideshow.Resources;
 
 namespace BELTETRA.Organizer.Slideshow
 {
-    public class EditSlideShowPresenter : ItemPresenter<EditSlideShowForm, Model.Slideshow>
+    public class EditSlideShowPresenter : ItemPresenter<EditSlideShowForm, Slideshow>
     {
         private IMessageService messageService;
 
@@ -34,7 +34,7 @@ namespace BELTETRA.Organizer.Slideshow
 
         private IDictionary<IndexAwareImage, IPicture> pictureMap = new Dictionary<IndexAwareImage, IPicture>();
 
-        private Model.Slideshow originalSlideshow;
+        private Slideshow originalSlideshow;
 
         private ImageFactory imageFactory;
 
@@ -58,7 +58,7 @@ namespace BELTETRA.Organizer.Slideshow
             // The canvas must be assigned before CurrentItem, because the setter calls
             // AddPictures, which reads canvas.DefaultElementSize.
             canvas = View.Canvas;
-            CurrentItem = new Model.Slideshow();
+            CurrentItem = new Slideshow();
 
             dragActionController = new DragActionController(View.SlideshowControl);
             dragActionController.Add(new ImageDragAction(this, canvas, p => View.SlideshowControl.PointToClient(p)));
@@ -113,7 +113,7 @@ namespace BELTETRA.Organizer.Slideshow
             get { return View.SaveButtonVisible; }
             set { View.SetSaveButtonVisibility(value); }
         }
-        public override Model.Slideshow CurrentItem
+        public override Slideshow CurrentItem
         {
             get { return base.CurrentItem; }
             // The caller's slideshow is kept untouched for HasUnsavedChanges and AdaptOriginal;
@@ -485,7 +485,7 @@ namespace BELTETRA.Organizer.Slideshow
         void Canvas_StartDrag(IDrawable obj)
         {
             // The drag carries the model picture behind the dragged image.
-            DragDropContainer container = new DragDropContainer(new Slideshow.DragDrop.PictureContainer(this, pictureMap[obj as IndexAwareImage]));
+            DragDropContainer container = new DragDropContainer(new DragDrop.PictureContainer(this, pictureMap[obj as IndexAwareImage]));
             View.DoDragDrop(container, DragDropEffects.All);
         }
 
@@ -533,7 +533,7 @@ namespace BELTETRA.Organizer.Slideshow
         /// Only count, name, description and, per position, location and notes are compared. A
         /// reorder counts as a change; other picture properties do not.
         /// </summary>
-        private bool AreEqual(Model.Slideshow slideshow1, Model.Slideshow slideshow2)
+        private bool AreEqual(Slideshow slideshow1, Slideshow slideshow2)
         {
             ReorderCollection();
             if (slideshow1.Count != slideshow2.Count || slideshow1.Name != slideshow2.Name

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BELTETRA.Organizer.Core.Drawing;
 using BELTETRA.Organizer.Slideshow.Model;
 
 namespace BELTETRA.Organizer.Slideshow

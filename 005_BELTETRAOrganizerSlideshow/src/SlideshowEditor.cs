@@ -135,9 +135,10 @@ namespace BELTETRA.Organizer.Slideshow
         {
             var hbmConfig = new HbmConfigurator(typeof(SlideshowEntity).Assembly);
             IDatabaseConnectionFactory<SQLiteConnection> connectionFactory = repositoryFactory.CreateConnectionFactory(directory.FullName);
-            // The schema is brought up to date with the "v_" scripts on a short-lived connection
-            // before NHibernate is set up. That way the mappings meet the current tables.
-            using (SQLiteConnection connection = connectionFactory.GetOpenConnection())
+            // The schema is brought up to date with the "v_" scripts before NHibernate is set up.
+            // That way the mappings meet the current tables. The connection comes from the pool,
+            // which hands the same one to NHibernate, so it stays open.
+            SQLiteConnection connection = connectionFactory.GetOpenConnection();
             {
                 var schemaService = new SQLiteDatabaseUpdateService(connection, new BELTETRAEnvironment());
                 IList<string> scripts = new EmbeddedScriptExtractor(GetType().Assembly).LoadScripts("v_");

@@ -29,7 +29,7 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 			IDbConnection connection = GetConnection(); 
 			// The session is opened on a connection supplied by the base factory, so NHibernate
 			// does not open that connection itself.
-			return sessionFactory.OpenSession(connection);
+			return sessionFactory.OpenSession((System.Data.Common.DbConnection)connection);
 		}
 
 		public override IUnitOfWork CreateUnitOfWork()

@@ -1,5 +1,4 @@
 using System.Drawing;
-using BELTETRA.Organizer.Presentation.Service;
 
 namespace BELTETRA.Organizer.Slideshow.Drawing
 {

@@ -66,7 +66,8 @@ namespace BELTETRA.Organizer.Slideshow.Repository
         /// </summary>
         private string GetRelativeLocation(DirectoryInfo rootDirectory, FileInfo fileInfo)
         {
-            return fileInfo.FullName.Replace(rootDirectory.FullName + Path.DirectorySeparatorChar, string.Empty);
+            string root = rootDirectory.FullName + Path.DirectorySeparatorChar;
+            return fileInfo.FullName.StartsWith(root) ? fileInfo.FullName.Substring(root.Length) : fileInfo.FullName;
         }
 
         private FileInfo CreateFileInfo(DirectoryInfo rootDirectory, string filePath)

@@ -17,11 +17,6 @@ namespace BELTETRA.Organizer.Slideshow.itor
                 .Database(SQLiteConfiguration.Standard.InMemory())
                 .Mappings(m => m.HbmMappings.AddFromAssemblyOf<FluentConfigurator>())
                 .BuildConfiguration();
-           
-            // NHibernate needs a proxy factory. It is named here by assembly-qualified name, so
-            // that assembly must be loadable at run time.
-            cfg.SetProperty("proxyfactory.factory_class",
-                "NHibernate.ByteCode.LinFu.ProxyFactoryFactory, NHibernate.ByteCode.LinFu");
             return cfg;
         }
     }
@@ -40,8 +35,6 @@ namespace BELTETRA.Organizer.Slideshow.itor
                     .Add<PictureEntityMap>()
                     .Add<SlideshowEntityMap>())
                 .BuildConfiguration();
-            cfg.SetProperty("proxyfactory.factory_class",
-                "NHibernate.ByteCode.LinFu.ProxyFactoryFactory, NHibernate.ByteCode.LinFu");
             return cfg;
         }
     }

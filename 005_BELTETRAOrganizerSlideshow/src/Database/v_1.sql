@@ -1,0 +1,11 @@
+CREATE TABLE Slideshow (
+    Id UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    Name TEXT,
+    Description TEXT
+);
+CREATE TABLE Picture (
+    Id UNIQUEIDENTIFIER NOT NULL PRIMARY KEY,
+    Location TEXT,
+    Position INTEGER,
+    Notes TEXT
+);
