@@ -13,7 +13,7 @@ namespace BELTETRA.Organizer.Slideshow
     public class LocatePicturesForm : Form, IView
     {
         private readonly ListView listView = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, MultiSelect = false, HideSelection = false };
-        private readonly Button locateButton = new Button { Text = "Locate...", Location = new Point(138, 8), Width = 120, Enabled = false };
+        private readonly Button locateButton = new Button { Text = "Locate...", Width = 120, Enabled = false };
 
         public LocatePicturesForm()
         {
@@ -24,13 +24,13 @@ namespace BELTETRA.Organizer.Slideshow
             this.listView.SelectedIndexChanged += (sender, e) => this.locateButton.Enabled = this.SelectedIndex >= 0;
             this.listView.DoubleClick += (sender, e) => this.OnRequestManualFind();
             this.locateButton.Click += (sender, e) => this.OnRequestManualFind();
-            var searchButton = new Button { Text = "Search folder...", Location = new Point(12, 8), Width = 120 };
+            var searchButton = new Button { Text = "Search folder...", Width = 120 };
             searchButton.Click += (sender, e) => this.RequestAutoFind?.Invoke(this, EventArgs.Empty);
-            var okButton = new Button { Text = "OK", Location = new Point(532, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            var okButton = new Button { Text = "OK" };
             okButton.Click += (sender, e) => this.RequestApplyChanges?.Invoke(this, EventArgs.Empty);
-            var cancelButton = new Button { Text = "Cancel", Location = new Point(613, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, DialogResult = DialogResult.Cancel };
-            var buttonPanel = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            buttonPanel.Controls.AddRange(new Control[] { searchButton, this.locateButton, okButton, cancelButton });
+            var cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            var buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 38, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
+            buttonPanel.Controls.AddRange(new Control[] { cancelButton, okButton, this.locateButton, searchButton });
 
             this.Text = "Locate missing pictures";
             this.ClientSize = new Size(700, 400);

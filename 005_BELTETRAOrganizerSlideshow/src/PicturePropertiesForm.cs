@@ -20,11 +20,11 @@ namespace BELTETRA.Organizer.Slideshow
 
         public PicturePropertiesForm()
         {
-            var okButton = new Button { Text = "OK", Location = new Point(432, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            var cancelButton = new Button { Text = "Cancel", Location = new Point(513, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right, DialogResult = DialogResult.Cancel };
+            var okButton = new Button { Text = "OK" };
+            var cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             okButton.Click += (sender, e) => this.RequestSave?.Invoke(this, EventArgs.Empty);
-            var buttonPanel = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            buttonPanel.Controls.AddRange(new Control[] { okButton, cancelButton });
+            var buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 38, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
+            buttonPanel.Controls.AddRange(new Control[] { cancelButton, okButton });
             var tabControl = new TabControl { Dock = DockStyle.Fill };
             tabControl.TabPages.Add(CreateTabPage(Resources.Texts.Notes, this.notesTextBox));
             tabControl.TabPages.Add(CreateTabPage("Properties", this.propertiesListView));
