@@ -33,6 +33,7 @@ namespace BELTETRA.Tests.Editor
                 child.Close();
             form.Close();
             new RecentFileStore().Clear();
+            Directory.Delete(folder, true);
         }
 
         private string MakeShow(string name)
