@@ -22,9 +22,9 @@ namespace BELTETRA.Organizer.Core {
                 return "";
             }
 
-            // Strips the base path plus a backslash. For example, C:\Photos\2010\Trip relative to
-            // C:\Photos gives 2010\Trip.
-            return directoryInfo.FullName.Replace(baseDirectory.FullName + @"\", "");
+            // Strips the base path plus a directory separator. For example, C:\Photos\2010\Trip
+            // relative to C:\Photos gives 2010\Trip.
+            return directoryInfo.FullName.Replace(baseDirectory.FullName + Path.DirectorySeparatorChar, "");
         }
     }
 }

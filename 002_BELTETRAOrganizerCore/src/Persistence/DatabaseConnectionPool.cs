@@ -36,9 +36,9 @@ namespace BELTETRA.Organizer.Core.Persistence
 				CleanupCache ();
 
 				TConnection connection;
-				if (HasPooledConnection ())
+				if (HasPooledConnection () && !connectionCache.ContainsKey (Thread.CurrentThread))
 				{
-					connection = GetConnectionFromPool ();
+					connection = connectionCache [Thread.CurrentThread] = GetConnectionFromPool ();
 				}
 				else
 				{

@@ -46,6 +46,12 @@ namespace BELTETRA.Organizer.Core.ProgressMonitoring
 			OnProgressUpdated();
 		}
 
+		public void SetMaximum(int maximum)
+		{
+			this.status.Maximum = maximum;
+			OnProgressUpdated();
+		}
+
 		public void IncreaseProgressByOne()
 		{
 			// Reads Current from a fresh copy, then adds one; two threads calling at once can lose

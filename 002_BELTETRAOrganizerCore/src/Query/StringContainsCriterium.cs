@@ -17,9 +17,8 @@ namespace BELTETRA.Organizer.Core.Query
 
 			ConstantExpression constExpr = Expression.Constant(searchText);
 
-			// Looks up Contains by name, relying on string having a single overload with that
-			// name.
-			MethodCallExpression containsExpression = Expression.Call(body, typeof(string).GetMethod("Contains"), constExpr);
+			// Names the overload taking one string, since Mono's string has more than one Contains.
+			MethodCallExpression containsExpression = Expression.Call(body, typeof(string).GetMethod("Contains", new[] { typeof(string) }), constExpr);
 
 			this.expression = Expression.Lambda<Func<TEntity, bool>>(containsExpression, paramExpr);
 		}

@@ -19,7 +19,7 @@ namespace BELTETRA.Organizer.Core.Sync
 			Check.Require.IsNotNull(actions, "actions");
 			Check.Require.IsNotNullOrEmpty(initialStatus, "initialStatus");
 
-			// The maximum counts every action, even those later filtered out as destructive.
+			// The maximum is set again in Execute to the actions allowed to run.
 			this.monitorable = new Monitorable(actions.Count, initialStatus);
 			this.actions = actions;
 		}
@@ -27,7 +27,9 @@ namespace BELTETRA.Organizer.Core.Sync
 		public override SyncResult Execute(ICommandContext context)
 		{
 			// Destructive actions are dropped unless allowed, and the rest run in SortOrder.
-			return InnerExecute(actions.GetAllowedActionsSorted(AllowDestructiveActions), context);
+			IList<ISyncAction> allowedActions = actions.GetAllowedActionsSorted(AllowDestructiveActions);
+			this.monitorable.SetMaximum(allowedActions.Count);
+			return InnerExecute(allowedActions, context);
 		}
 
 		protected abstract SyncResult InnerExecute(IList<ISyncAction> actions, ICommandContext context);

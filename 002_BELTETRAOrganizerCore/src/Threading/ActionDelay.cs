@@ -50,6 +50,7 @@ namespace BELTETRA.Organizer.Core.Threading
 					return;
 				}
 
+				lastExecution = DateTime.Now;
 				waitItem = new ActionWorkItem(() =>
 				{
 					// lastExecution is read outside the lock, so a call made just as the wait ends

@@ -32,8 +32,8 @@ namespace BELTETRA.Organizer.Core.Persistence.SQLite
 			// Locks on the type, so all instances share one lock while creating folders and files.
 			lock (typeof(SQLiteDatabaseConnectionFactory))
 			{
-				string directoryName = Path.GetDirectoryName(databasePath);
-				if (!Directory.Exists(databasePath))
+				string directoryName = Path.GetDirectoryName(Path.GetFullPath(databasePath));
+				if (!Directory.Exists(directoryName))
 				{
 					Directory.CreateDirectory(directoryName);
 				}

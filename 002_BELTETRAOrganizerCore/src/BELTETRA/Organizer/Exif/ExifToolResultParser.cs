@@ -34,10 +34,10 @@ namespace BELTETRA.Organizer.Exif {
                 {
                     int idx = line.IndexOf(" ");
                     // Takes the text after the first space. For example, "======== C:/a/b.jpg"
-                    // gives "C:/a/b.jpg", which becomes C:\a\b.jpg with backslashes. A line with
-                    // no space keeps the whole line, including the "=" signs.
+                    // gives "C:/a/b.jpg", which becomes C:\a\b.jpg with the system's separator. A
+                    // line with no space keeps the whole line, including the "=" signs.
                     string fileName = line.Substring(idx + 1, line.Length - idx - 1);
-                    fileName = fileName.Replace('/', '\\');
+                    fileName = fileName.Replace('/', System.IO.Path.DirectorySeparatorChar);
                     batchResults[fileName] = new List<ExifTag>();
                     currentFileName = fileName;
                 }
@@ -46,8 +46,8 @@ namespace BELTETRA.Organizer.Exif {
                     ExifTag tag = ParseTagLine(line);
                     if (tag != null)
                     {
-                        // A tag line seen before any "=" line uses the empty name, which has no
-                        // entry, so it throws KeyNotFoundException.
+                        // A tag line seen before any "=" line goes to the name passed in, which
+                        // must have an entry (the reader's single file) or it throws.
                         batchResults[currentFileName].Add(tag);
                     }
                 }

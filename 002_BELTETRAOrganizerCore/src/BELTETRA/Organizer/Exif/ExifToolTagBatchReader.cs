@@ -34,7 +34,9 @@ namespace BELTETRA.Organizer.Exif {
         public ExifErrorHandling ErrorHandling { get; set; }
 
         public IDictionary<string, IList<ExifTag>> Run() {
-            currentFileName = string.Empty;
+            // The tool prints no "========" line for a single file, so its tags go under its path.
+            currentFileName = filePaths.Count == 1 ? filePaths[0] : string.Empty;
+            if (filePaths.Count == 1) batchResults[currentFileName] = new List<ExifTag>();
 
             // A fresh cache stops output from an earlier run from mixing into this one.
             processOutputCache = new ProcessOutputCache();
@@ -63,6 +65,10 @@ namespace BELTETRA.Organizer.Exif {
 
             // A final drain picks up lines written after the last check of IsRunning.
             ParseBatchResults();
+            if (processOutputCache.HasErrors && ErrorHandling != ExifErrorHandling.Silent) {
+                throw new ExifReaderException(processOutputCache.ErrorText);
+            }
+
             return batchResults;
         }
 
