@@ -41,7 +41,7 @@ namespace BELTETRA.Organizer.Core.Persistence
 			}
 		}
 
-		private static readonly List<Action<IMapperConfigurationExpression>> maps = new List<Action<IMapperConfigurationExpression>>();
+		private static readonly Dictionary<Tuple<Type, Type>, Action<IMapperConfigurationExpression>> maps = new Dictionary<Tuple<Type, Type>, Action<IMapperConfigurationExpression>>();
 		private static IMapper Mapper { get; set; }
 
 		/// <summary>
@@ -53,9 +53,11 @@ namespace BELTETRA.Organizer.Core.Persistence
 		{
 			lock (maps)
 			{
-				maps.Add(c => c.CreateMap <TModel, TEntity>());
-				maps.Add(c => c.CreateMap <TEntity, TModel>());
-				Mapper = new MapperConfiguration(c => maps.ForEach(map => map(c))).CreateMapper();
+				var pair = Tuple.Create(typeof(TEntity), typeof(TModel));
+				if (maps.ContainsKey(pair))
+					return;
+				maps[pair] = c => { c.CreateMap <TModel, TEntity>(); c.CreateMap <TEntity, TModel>(); };
+				Mapper = new MapperConfiguration(c => { foreach (var map in maps.Values) map(c); }).CreateMapper();
 			}
 		}
 
