@@ -35,7 +35,7 @@ namespace BELTETRA.Organizer.Slideshow
         {
             this.label.Text = string.Format("Slide (1 - {0}):", count);
             this.numericUpDown.Maximum = count;
-            this.numericUpDown.Value = current;
+            this.numericUpDown.Value = System.Math.Min(current, count);
         }
     }
 }

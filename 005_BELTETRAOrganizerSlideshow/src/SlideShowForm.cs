@@ -27,7 +27,7 @@ namespace BELTETRA.Organizer.Slideshow
 
         private bool drawImage;
         private ResizeImageProxy resizeImageProxy;
-        private ZoomArea zoomArea;
+        private ZoomArea zoomArea = new ZoomArea();
 		
         public SlideShowForm()
         {
@@ -164,6 +164,7 @@ namespace BELTETRA.Organizer.Slideshow
 			{
 				// Painting of the image stops so that only the error label is visible.
 				drawImage = false;
+                Controls.RemoveByKey("exceptionLabel");
                 Controls.Add(CreateErrorLabel(exceptionMessage));
 
 				Refresh();

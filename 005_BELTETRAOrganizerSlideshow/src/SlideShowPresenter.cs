@@ -66,7 +66,9 @@ namespace BELTETRA.Organizer.Slideshow
         private void View_RequestZoomToArea(Point startDragLocation, System.Windows.Forms.MouseEventArgs e)
         {
             // The drag runs from startDragLocation to the release point, both in screen
-            // coordinates.
+            // coordinates. Nothing is zoomed before a picture has been shown.
+            if (zoomArea.Area.IsEmpty)
+                return;
             zoomArea.CalcArea(startDragLocation, View.ClientSize, View.CurrentImageSize, e.Location);
             View.SetZoomArea(zoomArea);
         }
@@ -162,14 +164,14 @@ namespace BELTETRA.Organizer.Slideshow
         private void SetImageOrException(DeferredLoadImageProxy imageProxy)
         {
             // A failed load shows its message instead of an image, and the zoom state is left as
-            // it was.
+            // it was. Image loads a picture that was not preloaded, so it is read first.
+            var image = imageProxy.Image;
             if (imageProxy.HasException)
             {
                 View.ShowError(imageProxy.ExceptionMessage);
             }
             else
             {
-                var image = imageProxy.Image;
                 // Zoom resets for every new slide.
                 zoomArea.Initialize(image.Size);
                 View.ShowImage(image, zoomArea);
