@@ -92,7 +92,7 @@ namespace BELTETRA.Organizer.Slideshow
             {
                 lock (this.threads)
                 {
-                    return threads.Count == 0;
+                    return threads.Count > 0;
                 }
             }
         }
@@ -210,6 +210,9 @@ namespace BELTETRA.Organizer.Slideshow
             {
                 threads.Remove(Thread.CurrentThread);
             }
+            // A request added while this worker was still listed started no thread.
+            if (HasActions)
+                CreateThread();
         }
 
         private bool HasActions

@@ -123,7 +123,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
             // A new DiskPicture is built from the file and notes, so the canvas entry is a
             // separate object from the source picture.
             var image = presenter.AddPicture(new DiskPicture(container.Image.FileInfo, container.Image.Notes));
-            image.SetLocation(GetCentralPoint(point, image));
+            image.SetLocation(canvas.ApplyOffset(GetCentralPoint(point, image)));
             // Shift is read again at drop time rather than taken from the last DragOver effect.
             if (IsMoveMode())
             {

@@ -235,6 +235,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
                 element.Zoom(factor);
             }
             layout.Zoom(factor);
+            defaultElementSize = ((HorizontalRasterLayout)layout).RasterSize;
             AdjustScrollArea();
             OnSizeChanged();
         }
