@@ -245,6 +245,10 @@ namespace BELTETRA.Organizer.Slideshow
             {
                 var image = images.GetByIndex(location.Index);
                 image.SetPath(location.NewPath);
+                // The model picture and its caption follow the new path, keeping the notes.
+                pictureMap[image] = new DiskPicture(location.NewPath, pictureMap[image].Notes);
+                image.RemoveDecorations<Picture.PictureAnnotation>();
+                image.AddDecoration(new Picture.PictureAnnotation(pictureMap[image]));
                 imagesToReload.Add(image);
             }
             ReloadImages(imagesToReload);
@@ -267,7 +271,7 @@ namespace BELTETRA.Organizer.Slideshow
             if (View.SelectedPictures.Count > 0)
             {
                 IPicture picture = pictureMap[View.SelectedPicture as IndexAwareImage];
-                if (picture.FileInfo.Exists)
+                if (File.Exists(picture.Location))
                 {
                     var picturePropertiesPresenter = new PicturePropertiesPresenter(picture);
                     ShowSubDialog(picturePropertiesPresenter);
