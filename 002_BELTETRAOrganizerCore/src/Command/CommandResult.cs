@@ -1,5 +1,3 @@
-using System;
-
 namespace BELTETRA.Organizer.Core.Command
 {
     /// <summary>
@@ -7,16 +5,12 @@ namespace BELTETRA.Organizer.Core.Command
     /// </summary>
     public class CommandResult
     {
-        public bool Succeeded { get; set; }
-
-        public Exception Exception { get; set; }
     }
 
     /// <summary>
-    /// Outcome of a submitted command with its result value.
+    /// Outcome of a submitted command with a result value.
     /// </summary>
     public class CommandResult<TResult> : CommandResult
     {
-        public TResult Result { get; set; }
     }
 }
