@@ -22,9 +22,10 @@ namespace BELTETRA.Organizer.Core {
                 return "";
             }
 
-            // Strips the base path plus a directory separator. For example, C:\Photos\2010\Trip
-            // relative to C:\Photos gives 2010\Trip.
-            return directoryInfo.FullName.Replace(baseDirectory.FullName + Path.DirectorySeparatorChar, "");
+            // Strips the leading base path (without trailing separators) plus one directory
+            // separator. For example, C:\Photos\2010\Trip relative to C:\Photos\ gives 2010\Trip.
+            string basePath = baseDirectory.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return directoryInfo.FullName.Substring(basePath.Length);
         }
     }
 }

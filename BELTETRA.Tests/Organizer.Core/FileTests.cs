@@ -24,6 +24,8 @@ namespace BELTETRA.Tests.OrganizerCore
 
             var trip = root.CreateSubdirectory("2010").CreateSubdirectory("Trip");
             Assert.Equal(Path.Combine("2010", "Trip"), trip.GetPathRelativeTo(root));
+            Assert.Equal(Path.Combine("2010", "Trip"), trip.GetPathRelativeTo(new DirectoryInfo(root.FullName + Path.DirectorySeparatorChar)));
+            Assert.Equal("x" + root.FullName, new DirectoryInfo(Path.Combine(root.FullName, "x") + root.FullName).GetPathRelativeTo(root));
             Assert.Equal("", root.GetPathRelativeTo(root));
             Assert.True(trip.IsInDirectoryOrSubdirectory(root));
             var sibling = new DirectoryInfo(root.FullName + "2");
