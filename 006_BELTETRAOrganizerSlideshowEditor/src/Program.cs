@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
 
+using BELTETRA.Organizer.Core;
+
 namespace BELTETRA.Organizer.Slideshow.Editor
 {
     static class Program
@@ -20,6 +22,9 @@ namespace BELTETRA.Organizer.Slideshow.Editor
                 fileAssociationRegistry.RegisterFileAssociation(".shw", "BELTETRA.Slideshow", "Slideshow", Application.ExecutablePath, Application.ExecutablePath);
 
             var view = new MainForm();
+            // An exception from a UI event is shown to the user, and the program goes on.
+            var messageService = new MessageboxMessageService();
+            Application.ThreadException += (sender, e) => messageService.ShowErrorMessage(view, Resources.Texts.Error, e.Exception.Message);
             var presenter = new MainViewPresenter(view);
             presenter.Setup(args);
             Application.Run(view);
