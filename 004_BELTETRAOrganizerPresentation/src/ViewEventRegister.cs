@@ -92,12 +92,12 @@ namespace BELTETRA.Organizer.Presentation
 
         public void UnregisterEvents()
         {
-            // The map is not cleared, so a later RegisterEvents on the same register fails on
-            // duplicate keys.
+            // The map is cleared, so a later RegisterEvents on the same register binds afresh.
             foreach (EventInfo eventInfo in this.delegates.Keys)
             {
                 eventInfo.RemoveEventHandler(view, this.delegates[eventInfo]);
             }
+            this.delegates.Clear();
         }
 
         #endregion

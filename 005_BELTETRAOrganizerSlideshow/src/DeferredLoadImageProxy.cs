@@ -72,7 +72,12 @@ namespace BELTETRA.Organizer.Slideshow
             try
             {
                 System.Threading.Monitor.Enter(temp, ref lockWasTaken);
-                this.image = image;
+                // An image already held, such as one loaded while this request was pending, stays;
+                // the second one is released.
+                if (this.image != null && this.image != image)
+                    image.Dispose();
+                else
+                    this.image = image;
             }
             finally
             {

@@ -39,10 +39,12 @@ namespace BELTETRA.Organizer.Slideshow
         {
             // System.Timers.Timer raises Elapsed on a thread-pool thread, so handlers that touch
             // controls must marshal to the UI thread.
+            // The timer stops before the event, so a slow handler doesn't fire it again and a
+            // refresh from the handler starts it anew.
             if (DateTime.Now > eventTime)
             {
-                OnEvent();
                 timer.Enabled = false;
+                OnEvent();
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -35,9 +36,16 @@ namespace BELTETRA.Organizer.Slideshow
                 }
             }
 
+            // A subdirectory that can't be read is skipped, so the search goes on with the rest.
             foreach (DirectoryInfo subDirectory in directory.GetDirectories())
             {
-                this.ProcessDirectory(result, subDirectory, lowerCharName);
+                try
+                {
+                    this.ProcessDirectory(result, subDirectory, lowerCharName);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
             }
         }
     }

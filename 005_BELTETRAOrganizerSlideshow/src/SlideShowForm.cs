@@ -148,6 +148,8 @@ namespace BELTETRA.Organizer.Slideshow
 				if(errorLabel != null)
 				{
 					Controls.Remove(errorLabel);
+					errorLabel.Font.Dispose();
+					errorLabel.Dispose();
 				}
 
 				resizeImageProxy = new ResizeImageProxy(image);
@@ -164,7 +166,13 @@ namespace BELTETRA.Organizer.Slideshow
 			{
 				// Painting of the image stops so that only the error label is visible.
 				drawImage = false;
+                Control oldLabel = Controls["exceptionLabel"];
                 Controls.RemoveByKey("exceptionLabel");
+                if (oldLabel != null)
+                {
+                    oldLabel.Font.Dispose();
+                    oldLabel.Dispose();
+                }
                 Controls.Add(CreateErrorLabel(exceptionMessage));
 
 				Refresh();
@@ -359,11 +367,12 @@ namespace BELTETRA.Organizer.Slideshow
         private void SlideShowForm_MouseUp(object sender, MouseEventArgs e)
         {
             // The drag start is cleared before raising the event so the next paint drops the
-            // rectangle. The zoom is requested only if Ctrl is still held at release.
+            // rectangle. The zoom is requested only if a Ctrl drag was started and Ctrl is still
+            // held at release.
             var startLocation = startDragLocation;
             startDragLocation = Point.Empty;
 
-            if (Control.ModifierKeys == Keys.Control)
+            if (startLocation != Point.Empty && Control.ModifierKeys == Keys.Control)
             {
                 OnRequestZoomToArea(startLocation, e);
             }

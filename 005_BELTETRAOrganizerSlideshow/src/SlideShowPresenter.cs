@@ -217,6 +217,7 @@ namespace BELTETRA.Organizer.Slideshow
             {
                 Goto(gotoForm.Goto - 1);
             }
+            gotoForm.Dispose();
         }
 
         public override void Dispose()

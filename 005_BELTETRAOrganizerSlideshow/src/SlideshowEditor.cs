@@ -98,7 +98,11 @@ namespace BELTETRA.Organizer.Slideshow
             fileName = Path.GetFileName(location);
             Require.DirectoryExists(directory.FullName);
 
+            // The factory of the previous file is released once the new one stands.
+            IUnitOfWorkFactory previousFactory = unitOfWorkFactory;
             CreateUnitOfWorkFactory(CreateRepositoryFactoryWithOverwrite());
+            if (previousFactory != null)
+                previousFactory.Dispose();
             SaveSlideshow();
         }
 

@@ -74,6 +74,7 @@ namespace BELTETRA.Organizer.Slideshow.Editor
             RegistryKey extensionKey = Registry.ClassesRoot.OpenSubKey(extension);
             if (extensionKey == null) return string.Empty;
             object value = extensionKey.GetValue(string.Empty);
+            extensionKey.Close();
             if (value != null) return value.ToString();
             return string.Empty;
         }
@@ -92,7 +93,7 @@ namespace BELTETRA.Organizer.Slideshow.Editor
             {
 
                 // HKEY_CURRENT_USER\Software\Classes
-                using (RegistryKey classesKey = Registry.CurrentUser.OpenSubKey("Software", false).OpenSubKey("Classes", true))
+                using (RegistryKey classesKey = Registry.CurrentUser.OpenSubKey(@"Software\Classes", true))
                 {
                     // .extension
                     using (RegistryKey extensionKey = classesKey.CreateSubKey(extension))

@@ -164,6 +164,9 @@ namespace _3rdParty
         }
         public static NewExpression ReplaceParameter(this NewExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
+            // A value type's default construction has no constructor and no arguments to replace.
+            if (expression.Constructor == null)
+                return expression;
             // An ordinary construction has no members, and Expression.New rejects null members.
             if (expression.Members == null)
                 return Expression.New(expression.Constructor, ReplaceParameter(expression.Arguments, oldParameter, newParameter));

@@ -76,6 +76,30 @@ namespace BELTETRA.Tests.OrganizerCore
                 Thread.Sleep(200);
             }
             Assert.Equal(2, runs);
+
+            // A run that throws, or a call made while the action runs, is followed by another run.
+            runs = 0;
+            var running = new ManualResetEvent(false);
+            var release = new ManualResetEvent(false);
+            delay = new ActionDelay(new TaskFactoryThreadPool(), () =>
+            {
+                int run = Interlocked.Increment(ref runs);
+                ran.Set();
+                if (run == 1)
+                    throw new InvalidOperationException();
+                running.Set();
+                release.WaitOne();
+            }, 50);
+            delay.Execute();
+            Assert.True(ran.WaitOne(TimeSpan.FromSeconds(30)));
+            Thread.Sleep(200);
+            delay.Execute();
+            Assert.True(ran.WaitOne(TimeSpan.FromSeconds(5)), "no run after a failed one");
+            Assert.True(running.WaitOne(TimeSpan.FromSeconds(30)));
+            delay.Execute();
+            release.Set();
+            Assert.True(ran.WaitOne(TimeSpan.FromSeconds(5)), "no run for the call made during a run");
+            Assert.Equal(3, runs);
         }
     }
 }

@@ -195,6 +195,24 @@ namespace BELTETRA.Tests.Slideshow
 
             Menu("Close");
             Assert.True(form.IsDisposed);
+
+            // The idle delay fires once even while its handler is slow, and again for a refresh
+            // made during the handler.
+            int slow = 0, refreshed = 0;
+            using (var slowDelay = new EventDelay(TimeSpan.FromMilliseconds(100)))
+            using (var delay = new EventDelay(TimeSpan.FromMilliseconds(100)))
+            {
+                slowDelay.Event += (s, e) => { System.Threading.Interlocked.Increment(ref slow); System.Threading.Thread.Sleep(700); };
+                delay.Event += (s, e) =>
+                {
+                    if (System.Threading.Interlocked.Increment(ref refreshed) == 1)
+                        delay.StartOrRefresh();
+                };
+                slowDelay.StartOrRefresh();
+                delay.StartOrRefresh();
+                System.Threading.Thread.Sleep(2000);
+            }
+            Assert.Equal(new[] { 1, 2 }, new[] { slow, refreshed });
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace BELTETRA.Core.PropertyAccess
             
             // Writing needs the whole chain except the last readable and a public setter on the
             // last property; a private setter leaves canWrite false.
-            canWrite = canRead && lastPI.CanWrite && lastPI.GetSetMethod(false) != null;
+            canWrite = propertyInfos.Take(Length - 1).All(pi => pi.CanRead) && lastPI.CanWrite && lastPI.GetSetMethod(false) != null;
 
         }
 

@@ -49,7 +49,9 @@ namespace BELTETRA.Organizer.Core.InversionOfControl
         public void Reset()
         {
             // The stack always starts with exactly one root container, so LevelCount is 1 after
-            // Reset and 3 after two CreateLevel calls.
+            // Reset and 3 after two CreateLevel calls. Existing levels are disposed first.
+            while (containerStack != null && containerStack.Count > 0)
+                containerStack.Pop().Dispose();
             containerStack = new Stack<UnityIocContainer>();
             containerStack.Push(new UnityIocContainer(new UnityContainer()));
         }

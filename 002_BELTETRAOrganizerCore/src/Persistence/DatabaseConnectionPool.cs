@@ -113,8 +113,8 @@ namespace BELTETRA.Organizer.Core.Persistence
 				if (connection.State != ConnectionState.Closed)
 				{
 					connection.Close ();
-					connection.Dispose ();
 				}
+				connection.Dispose ();
 
 				return;
 			}

@@ -37,7 +37,6 @@ namespace BELTETRA.Organizer.Core.ProgressMonitoring
 		void monitorable_Completed(IMonitorable monitoredObject, IProgressStatus status)
 		{
 			this.progressDisplay.UpdateProgress(status);
-			// The event handlers stay attached to the monitorable after this dispose.
 			this.Dispose();
 		}
 
@@ -48,6 +47,9 @@ namespace BELTETRA.Organizer.Core.ProgressMonitoring
 
 		public virtual void Dispose()
 		{
+			// Detached first, so later updates of the monitorable no longer reach the display.
+			this.monitorable.ProgressUpdated -= monitorable_ProgressUpdated;
+			this.monitorable.Completed -= monitorable_Completed;
 			this.progressDisplay.Dispose();
 		}
 

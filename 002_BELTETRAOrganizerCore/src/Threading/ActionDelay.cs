@@ -60,10 +60,13 @@ namespace BELTETRA.Organizer.Core.Threading
 						System.Threading.Thread.Sleep(sleepTime);
 					}
 					lastExecution = DateTime.Now;
+					// The item is cleared before the action runs, so a call made during the run, or
+					// after a run that threw, starts a new run.
+					lock (this)
+					{
+						waitItem = null;
+					}
 					action();
-					// The item is cleared only after the action returns. If the action throws,
-					// waitItem stays set and every later Execute call just updates the time.
-					waitItem = null;
 				});
 
 				threadPool.Submit(waitItem);

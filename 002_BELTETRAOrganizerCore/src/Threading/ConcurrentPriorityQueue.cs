@@ -26,18 +26,21 @@ namespace BELTETRA.Organizer.Core.Threading
 		/// </returns>
 		public Maybe<T> TryPeek()
 		{
-			T value;
-			if (priorityStack.TryPeek(out value))
+			lock (this)
 			{
-				return new Maybe<T>(value);
-			}
-			else
-			{
-				if (queue.TryPeek(out value))
+				T value;
+				if (priorityStack.TryPeek(out value))
 				{
 					return new Maybe<T>(value);
 				}
-				return Maybe<T>.Empty;
+				else
+				{
+					if (queue.TryPeek(out value))
+					{
+						return new Maybe<T>(value);
+					}
+					return Maybe<T>.Empty;
+				}
 			}
 		}
 
@@ -49,18 +52,21 @@ namespace BELTETRA.Organizer.Core.Threading
 		/// </returns>
 		public Maybe<T> TryDequeue()
 		{
-			T value;
-			if (priorityStack.TryPop(out value))
+			lock (this)
 			{
-				return new Maybe<T>(value);
-			}
-			else
-			{
-				if (queue.TryDequeue(out value))
+				T value;
+				if (priorityStack.TryPop(out value))
 				{
 					return new Maybe<T>(value);
 				}
-				return Maybe<T>.Empty;
+				else
+				{
+					if (queue.TryDequeue(out value))
+					{
+						return new Maybe<T>(value);
+					}
+					return Maybe<T>.Empty;
+				}
 			}
 		}
 
@@ -70,7 +76,10 @@ namespace BELTETRA.Organizer.Core.Threading
 		/// <param name="value">The value to add to the queue</param>
 		public void Enqueue(T value)
 		{
-			queue.Enqueue(value);
+			lock (this)
+			{
+				queue.Enqueue(value);
+			}
 		}
 
 		/// <summary>
@@ -79,7 +88,10 @@ namespace BELTETRA.Organizer.Core.Threading
 		/// <param name="value">The value to place on the priority stack.</param>
 		public void EnqueueWithPriority(T value)
 		{
-			priorityStack.Push(value);
+			lock (this)
+			{
+				priorityStack.Push(value);
+			}
 		}
 
 		/// <summary>
@@ -90,8 +102,8 @@ namespace BELTETRA.Organizer.Core.Threading
 		public bool TryPriorize(T value)
 		{
 			// Drains the whole queue and refills it under the lock, which keeps the relative order
-			// of the items that are not prioritized. Enqueue and the dequeue methods do not take
-			// this lock and can interleave with the refill.
+			// of the items that are not prioritized. Enqueue and the dequeue methods take the same
+			// lock, so they can't interleave with the refill.
 			lock (this)
 			{
 				bool priorized = false;
@@ -208,8 +220,7 @@ namespace BELTETRA.Organizer.Core.Threading
 			{
 				lock (this)
 				{
-					// These reads take the lock but only see a consistent total if writers also
-					// lock, and Enqueue and EnqueueWithPriority do not.
+					// Writers take the same lock, so the two reads give a consistent total.
 					return priorityStack.IsEmpty && queue.Count == 0;
 				}
 			}

@@ -128,6 +128,12 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             selectedElements.Remove(element);
             element.RemoveDecorations<Border>(SELECTED);
             element.RemoveDecorations<Border>(MAIN_SELECTED);
+            // When the main element goes, the next one at index 0 gets the main border.
+            if (MainSelectedElement != null && !MainSelectedElement.Decorations.Any(d => MAIN_SELECTED.Equals(d.Tag)))
+            {
+                MainSelectedElement.RemoveDecorations<Border>(SELECTED);
+                MainSelectedElement.AddDecoration(new Border(new Pen(Brushes.Gold, 3), -1) { Tag = MAIN_SELECTED });
+            }
         }
 
         private void SetMain(IDrawable element)
@@ -137,6 +143,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             foreach (var item in selectedElements)
             {
                 item.RemoveDecorations<Border>(MAIN_SELECTED);
+                item.RemoveDecorations<Border>(SELECTED);
                 item.AddDecoration(new Border(new Pen(Brushes.Goldenrod, 3), -1) { Tag = SELECTED });
             }
             element.AddDecoration(new Border(new Pen(Brushes.Gold, 3), -1) { Tag = MAIN_SELECTED });

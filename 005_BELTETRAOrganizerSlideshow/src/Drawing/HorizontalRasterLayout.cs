@@ -54,9 +54,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         public override void Realign(IDrawable element)
         {
             int elementIncludingMarginWidth = ElementWidthIncludingMargin();
-            // Picks the nearest slot by rounding. With a cell of 110, X 170 gives (170 + 55) / 110
-            // = 2.
-            int elementIndex = (element.Location.X + elementIncludingMarginWidth / 2) / elementIncludingMarginWidth;
+            // Picks the nearest slot by rounding, measured from the row's start. With a cell of 110
+            // and the row at X 0, X 170 gives (170 + 55) / 110 = 2; a place left of the row gives 0.
+            int elementIndex = Math.Max(0, (element.Location.X - location.X + elementIncludingMarginWidth / 2) / elementIncludingMarginWidth);
             Realign(element, elementIndex);
         }
 

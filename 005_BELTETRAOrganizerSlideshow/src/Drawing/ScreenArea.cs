@@ -26,9 +26,15 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             g.FillRectangle(screenAreaBrush, remainingArea);
         }
 
+        public override void Dispose()
+        {
+            screenAreaBrush.Dispose();
+            base.Dispose();
+        }
+
         protected override IDrawable InternalClone()
         {
-            return new ScreenArea();
+            return new ScreenArea() { AreaX = AreaX, AreaWidth = AreaWidth };
         }
     }
 }

@@ -31,7 +31,7 @@ namespace BELTETRA.Organizer.Slideshow.Export
         {
             for (int index = 0; index < slideshow.Count; index++)
             {
-                if (File.Exists(CreateTargetFileName(options, index)))
+                if (diskAdapter.ExistsFile(CreateTargetFileName(options, index)))
                     return true;
             }
 

@@ -62,8 +62,9 @@ namespace BELTETRA.Organizer.Exif {
                 ParseBatchResults();
                 Thread.Sleep(100);
             }
+            ps.Dispose();
 
-            // A final drain picks up lines written after the last check of IsRunning.
+            // A final drain picks up the lines IsRunning waited for after the last check.
             ParseBatchResults();
             if (processOutputCache.HasErrors && ErrorHandling != ExifErrorHandling.Silent) {
                 throw new ExifReaderException(processOutputCache.ErrorText);

@@ -71,6 +71,7 @@ namespace BELTETRA.Organizer.Exif {
 
             ProcessStarter ps = new ProcessStarter(exifToolLocation, command, processOutputCache);
             ps.StartProcess();
+            ps.Dispose();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Text;
 
@@ -7,7 +8,7 @@ namespace BELTETRA.Organizer.Exif
 	/// Runs an external executable with hidden window and redirected output, feeding each received
 	/// line into the shared output cache.
 	/// </summary>
-	public class ProcessStarter
+	public class ProcessStarter : IDisposable
 	{
 		private string filePath;
 		private string arguments;
@@ -88,11 +89,23 @@ namespace BELTETRA.Organizer.Exif
 			process.StandardInput.BaseStream.Close();
 		}
 
+		/// <summary>
+		/// Once the process has exited, waits until its redirected output has been delivered, so the
+		/// cache is complete when this returns false.
+		/// </summary>
 		public bool IsRunning
 		{
 			get {
-				return !process.HasExited;
+				if (!process.HasExited)
+					return true;
+				process.WaitForExit ();
+				return false;
 			}
+		}
+
+		public void Dispose ()
+		{
+			process.Dispose ();
 		}
 
 		void process_ErrorDataReceived (object sender, DataReceivedEventArgs e)
