@@ -125,11 +125,12 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
 
         private void Deselect(IDrawable element)
         {
+            bool wasMain = element == MainSelectedElement;
             selectedElements.Remove(element);
             element.RemoveDecorations<Border>(SELECTED);
             element.RemoveDecorations<Border>(MAIN_SELECTED);
             // When the main element goes, the next one at index 0 gets the main border.
-            if (MainSelectedElement != null && !MainSelectedElement.Decorations.Any(d => MAIN_SELECTED.Equals(d.Tag)))
+            if (wasMain && MainSelectedElement != null)
             {
                 MainSelectedElement.RemoveDecorations<Border>(SELECTED);
                 MainSelectedElement.AddDecoration(new Border(new Pen(Brushes.Gold, 3), -1) { Tag = MAIN_SELECTED });
