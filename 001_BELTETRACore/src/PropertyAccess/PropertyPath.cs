@@ -253,10 +253,10 @@ namespace BELTETRA.Core.PropertyAccess
         /// <summary>
         /// Checks whether the final type is of a certain type.
         /// </summary>
-        private void CheckTypeMatch(Type sourceType, Type typeTarget1, Type typeTarget2, string path1)
+        private void CheckTypeMatch(Type sourceType, Type targetType, Type requiredType, string propertyPath)
         {
-            if (!typeTarget1.Equals(typeTarget2))
-                throw new ArgumentException("The path '" + path1 + "' for the type '" + sourceType.Name + "' does not end at '" + typeTarget2.Name + "' as would be required.");
+            if (!targetType.Equals(requiredType))
+                throw new ArgumentException("The path '" + propertyPath + "' for the type '" + sourceType.Name + "' does not end at '" + requiredType.Name + "' as would be required.");
         }
 
         /// <summary>
@@ -292,10 +292,10 @@ namespace BELTETRA.Core.PropertyAccess
         /// <summary>
         /// Prepends a source type to the current property path. The source type must be a type to which the current property path starts.
         /// </summary>
-        public PropertyPath<TNew> Prepend<TNew>(PropertyPath<TNew> propertPath)
+        public PropertyPath<TNew> Prepend<TNew>(PropertyPath<TNew> propertyPath)
         {
             // Prepending is the reverse append, so the given path must end at TModel.
-            return propertPath.Append(this);
+            return propertyPath.Append(this);
         }
 
         /// <summary>
