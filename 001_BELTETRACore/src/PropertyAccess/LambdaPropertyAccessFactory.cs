@@ -46,8 +46,6 @@ namespace BELTETRA.Core.PropertyAccess
 
             Expression expression = parameter;
 
-            propertyPath.GetPropertyInfo(propertyPath.Length - 1);
-
             for (int i = 0; i < depth; i++)
             {
                 // Expression.Property resolves by name again; a null intermediate value at run
