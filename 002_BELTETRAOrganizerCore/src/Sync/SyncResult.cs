@@ -24,9 +24,9 @@ namespace BELTETRA.Organizer.Core.Sync
 				// does not depend on the order results were added.
 				var classifiedResults = results.GroupBy(r => r.Category);
 
-				foreach (var results in classifiedResults)
+				foreach (var categoryResults in classifiedResults)
 				{
-					summaryOutput.Add(results.Key + ": " + results.Count().ToString());
+					summaryOutput.Add(categoryResults.Key + ": " + categoryResults.Count().ToString());
 				}
 
 				return summaryOutput.OrderBy(r => r);
