@@ -37,8 +37,7 @@ namespace BELTETRA.Organizer.Core.Sync
 			controller.Monitorable.ProgressUpdated += new ProgressUpdateEventHandler(Monitorable_ProgressUpdated);
 
 			// Returns the collected actions; nothing in either container is changed here.
-			SyncActionContainer actions = controller.Synchronize(context, this.sourceContainer, this.targetContainer);
-			return actions;
+			return controller.Synchronize(context, this.sourceContainer, this.targetContainer);
 		}
 
 		private void Monitorable_ProgressUpdated(IMonitorable monitoredObject, IProgressStatus status)

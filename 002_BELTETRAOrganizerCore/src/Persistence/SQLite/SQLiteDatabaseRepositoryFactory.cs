@@ -48,9 +48,7 @@ namespace BELTETRA.Organizer.Core.Persistence.SQLite
 
 			SQLiteDatabaseConnectionFactory innerConnectionFactory = new SQLiteDatabaseConnectionFactory(repositoryPath);
 			// Callers get the pool, not the raw factory, so connections are shared through it.
-			DatabaseConnectionPool<SQLiteConnection> pool = new DatabaseConnectionPool<SQLiteConnection>(innerConnectionFactory);
-
-			return pool;
+			return new DatabaseConnectionPool<SQLiteConnection>(innerConnectionFactory);
 		}
 
 		private void CreateRepository(string repositoryFilePath)
