@@ -222,7 +222,7 @@ namespace BELTETRA.Organizer.Slideshow.Editor
             var editor = ActiveEditor;
             ActivePresenter.AdaptOriginal();
 
-            SaveAs(ActiveEditor);
+            SaveAs(editor);
         }
 
         /// <summary>
