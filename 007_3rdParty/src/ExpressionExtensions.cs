@@ -302,9 +302,9 @@ namespace _3rdParty
         {
             // The invoked expression and every argument are rewritten, so a parameter passed as an
             // argument is also replaced.
-            var defineParams = expression.Arguments.ToList().Select(a => ReplaceParameter(a, oldParameter, newParameter)).ToArray();
+            var arguments = expression.Arguments.ToList().Select(a => ReplaceParameter(a, oldParameter, newParameter)).ToArray();
 
-            return Expression.Invoke(ReplaceParameter(expression.Expression, oldParameter, newParameter), defineParams);
+            return Expression.Invoke(ReplaceParameter(expression.Expression, oldParameter, newParameter), arguments);
         }
     }
 }
