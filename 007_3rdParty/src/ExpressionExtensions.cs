@@ -251,7 +251,7 @@ namespace _3rdParty
                         {
                             case MemberBindingType.Assignment:
                                 var assignment = (MemberAssignment)p;
-                                yield return Expression.Bind(p.Member, ReplaceParameter(assignment.Expression, oldParameter, newParameter));;
+                                yield return Expression.Bind(p.Member, ReplaceParameter(assignment.Expression, oldParameter, newParameter));
                                 break;
                             case MemberBindingType.ListBinding:
                                 var listBinding = (MemberListBinding)p;
