@@ -83,23 +83,18 @@ namespace _3rdParty
         /// </summary>
         public static LambdaExpression ReplaceParameter(this LambdaExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
-            LambdaExpression result = null;
-
             // Passing expression.Type keeps the original delegate type, so the rebuilt lambda
             // still casts back to the same Expression<TDelegate>.
-            result = Expression.Lambda(
+            return Expression.Lambda(
                 expression.Type,
                 ReplaceParameter(expression.Body, oldParameter, newParameter),
                 expression.Parameters != null ? ReplaceParameter(expression.Parameters, oldParameter, newParameter) : null);
-
-            return result;
         }
         public static BinaryExpression ReplaceParameter(this BinaryExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
-            BinaryExpression result = null;
             // The node type, lifting, method and conversion are kept, so only operands change. The
             // new parameter's type must still suit the operator, or MakeBinary throws.
-            result = Expression.MakeBinary(
+            return Expression.MakeBinary(
                 expression.NodeType,
                 expression.Left != null ? ReplaceParameter(expression.Left, oldParameter, newParameter) : null,
                 expression.Right != null ? ReplaceParameter(expression.Right, oldParameter, newParameter) : null,
@@ -107,8 +102,6 @@ namespace _3rdParty
                 expression.Method,
                 expression.Conversion != null ? ReplaceParameter(expression.Conversion, oldParameter, newParameter) : null
            );
-
-            return result;
         }
         public static ParameterExpression ReplaceParameter(this ParameterExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
@@ -149,18 +142,14 @@ namespace _3rdParty
         }
         public static MethodCallExpression ReplaceParameter(this MethodCallExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
-            MethodCallExpression result = null;
-
             // The MethodInfo is reused unchanged. The replaced object and arguments must still
             // match its signature, or Expression.Call throws.
-            result = Expression.Call(
+            return Expression.Call(
                 expression.Object != null ? ReplaceParameter(expression.Object, oldParameter, newParameter) : null,
                 expression.Method,
                 expression.Arguments != null ? ReplaceParameter(expression.Arguments, oldParameter, newParameter) : null
 
             );
-
-            return result;
         }
         public static NewExpression ReplaceParameter(this NewExpression expression, ParameterExpression oldParameter, ParameterExpression newParameter)
         {
