@@ -1,7 +1,7 @@
 using System;
 using BELTETRA.Organizer.Persistence.NHibernate;
 using BELTETRA.Organizer.Slideshow.Entities;
-using BELTETRA.Organizer.Slideshow.itor;
+using BELTETRA.Organizer.Slideshow.Repository;
 using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Tool.hbm2ddl;

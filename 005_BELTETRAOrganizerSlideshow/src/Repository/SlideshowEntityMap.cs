@@ -1,7 +1,7 @@
 using BELTETRA.Organizer.Slideshow.Entities;
 using FluentNHibernate.Mapping;
 
-namespace BELTETRA.Organizer.Slideshow.itor
+namespace BELTETRA.Organizer.Slideshow.Repository
 {
     /// <summary>
     /// Fluent mapping of the slideshow table.

@@ -3,7 +3,7 @@ using FluentNHibernate.Cfg;
 using FluentNHibernate.Cfg.Db;
 using NHibernate.Cfg;
 
-namespace BELTETRA.Organizer.Slideshow.itor
+namespace BELTETRA.Organizer.Slideshow.Repository
 {
     /// <summary>
     /// Test configuration that uses the hbm XML mappings from this assembly against an in-memory
