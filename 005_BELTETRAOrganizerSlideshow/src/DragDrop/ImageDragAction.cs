@@ -110,7 +110,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
             var point = ConvertLocation(e);
             if (canvas.Contains(image))
             {
-                canvas.Drop((IDrawable)image, point);
+                canvas.Drop(image, point);
             }
             else
             {

@@ -152,7 +152,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         /// </summary>
         public void Resize(decimal factor)
         {
-            Resize((int)(((decimal)Size.Width) * factor), (int)(((decimal)Size.Height) * factor));
+            Resize((int)(Size.Width * factor), (int)(Size.Height * factor));
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         /// </summary>
         public void Zoom(decimal factor)
         {
-            SetLocation((int)(((decimal)Left) * factor), (int)(((decimal)Top) * factor));
+            SetLocation((int)(Left * factor), (int)(Top * factor));
             Resize(factor);
         }
 

@@ -79,7 +79,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
 
         public void SetPath(string newPath)
         {
-            @file = new FileInfo(newPath);
+            file = new FileInfo(newPath);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
 
         protected override IDrawable InternalClone()
         {
-            return new DrawableImage(@file);
+            return new DrawableImage(file);
         }
     }
 }
