@@ -111,12 +111,9 @@ namespace BELTETRA.Organizer.Slideshow
                 return;
             }
             
-            Image tempImage = null;
-            
             try
             {
-                tempImage = imageLoadService.LoadImage(file);
-                OnImageReady(id, tempImage);
+                OnImageReady(id, imageLoadService.LoadImage(file));
             }
             catch(Exception exception)
             {

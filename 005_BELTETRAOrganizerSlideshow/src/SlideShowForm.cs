@@ -182,7 +182,7 @@ namespace BELTETRA.Organizer.Slideshow
 
         private Label CreateErrorLabel(string exceptionMessage)
         {
-            var label = new Label()
+            return new Label()
             {
                 Name = "exceptionLabel",
                 AutoSize = false,
@@ -192,8 +192,6 @@ namespace BELTETRA.Organizer.Slideshow
                 Dock = DockStyle.Fill,
                 Text = exceptionMessage
             };
-
-            return label;
         }
 
 		private void HideUI()

@@ -40,12 +40,10 @@ namespace BELTETRA.Organizer.Slideshow
 
         public void CalcArea(Point startDragLocation, Size screenSize, Size imageSize, Point mouseLocation)
         {
-            var result = Rectangle.Empty;
-
             // The picture is centered on screen, so its offset is half the spare room on each
             // axis.
             var imageOffSet = new Size((screenSize.Width - imageSize.Width) / 2, (screenSize.Height - imageSize.Height) / 2);
-            result = ImageOperations.ZoomArea(startDragLocation, mouseLocation, this.Area.Size, screenSize, imageOffSet);
+            var result = ImageOperations.ZoomArea(startDragLocation, mouseLocation, this.Area.Size, screenSize, imageOffSet);
             // ImageOperations returns a rectangle relative to the current area, so the area's
             // origin is added to make it absolute.
             result.X = result.X + this.Area.X;

@@ -137,8 +137,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         public IDrawable GetElementAt(Point location)
         {
             // When elements overlap, the last one in list order wins, not the highest z index.
-            Predicate<IDrawable> isInArea = e => e.Area.Contains(location);
-            return elements.Where(e => isInArea(e)).LastOrDefault();
+            return elements.Where(e => e.Area.Contains(location)).LastOrDefault();
         }
 
         /// <summary>

@@ -13,11 +13,10 @@ namespace BELTETRA.Organizer.Slideshow.Repository
     {
         public Configuration CreateConfiguration()
         {
-            var cfg = Fluently.Configure()
+            return Fluently.Configure()
                 .Database(SQLiteConfiguration.Standard.InMemory())
                 .Mappings(m => m.HbmMappings.AddFromAssemblyOf<FluentConfigurator>())
                 .BuildConfiguration();
-            return cfg;
         }
     }
 
@@ -28,14 +27,13 @@ namespace BELTETRA.Organizer.Slideshow.Repository
     {
         public Configuration CreateConfiguration()
         {
-            var cfg = Fluently.Configure()
+            return Fluently.Configure()
                 .Database(SQLiteConfiguration.Standard.InMemory())
                 .Mappings(m => m
                     .FluentMappings
                     .Add<PictureEntityMap>()
                     .Add<SlideshowEntityMap>())
                 .BuildConfiguration();
-            return cfg;
         }
     }
 }
