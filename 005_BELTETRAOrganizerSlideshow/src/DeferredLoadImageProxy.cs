@@ -67,11 +67,8 @@ namespace BELTETRA.Organizer.Slideshow
         /// </summary>
         public void OnImageReady(Guid id, Image image)
         {
-            bool lockWasTaken = false;
-            var temp = this;
-            try
+            lock (this)
             {
-                System.Threading.Monitor.Enter(temp, ref lockWasTaken);
                 // An image already held, such as one loaded while this request was pending, stays;
                 // the second one is released.
                 if (this.image != null && this.image != image)
@@ -79,24 +76,13 @@ namespace BELTETRA.Organizer.Slideshow
                 else
                     this.image = image;
             }
-            finally
-            {
-                if (lockWasTaken) System.Threading.Monitor.Exit(temp);
-            }
         }
 
         public void OnLoadError(Guid id, Exception exception)
         {
-            bool lockWasTaken = false;
-            var temp = this;
-            try
+            lock (this)
             {
-                System.Threading.Monitor.Enter(temp, ref lockWasTaken);
                 this.exception = exception;
-            }
-            finally
-            {
-                if (lockWasTaken) System.Threading.Monitor.Exit(temp);
             }
         }
 
@@ -141,17 +127,9 @@ namespace BELTETRA.Organizer.Slideshow
         {
             get
             {
-                bool lockWasTaken = false;
-                var temp = this;
-
-                try
+                lock (this)
                 {
-                    System.Threading.Monitor.Enter(temp, ref lockWasTaken);
                     return (image != null);
-                }
-                finally
-                {
-                    if (lockWasTaken) System.Threading.Monitor.Exit(temp);
                 }
             }
         }
@@ -162,22 +140,14 @@ namespace BELTETRA.Organizer.Slideshow
         /// </summary>
         public void Unload()
         {
-            bool lockWasTaken = false;
-            var temp = this;
-            try
+            lock (this)
             {
-                System.Threading.Monitor.Enter(temp, ref lockWasTaken);
-
                 if(image != null)
                 {
                     image.Dispose();
                 }
 
                 image = null;
-            }
-            finally
-            {
-                if (lockWasTaken) System.Threading.Monitor.Exit(temp);
             }
         }
 
