@@ -20,7 +20,7 @@ namespace BELTETRA.Organizer.Slideshow
     {
         private IMessageService messageService;
 
-        private IPictureSelectionService pictureFactory;
+        private IPictureSelectionService pictureSelectionService;
 
         private ISlideshowExportFactory slideshowExportFactory;
 
@@ -43,11 +43,11 @@ namespace BELTETRA.Organizer.Slideshow
         private DragActionController dragActionController;
 
         public EditSlideShowPresenter(ISlideshowPresenterFactory slideshowPresenterFactory,
-            IPictureSelectionService pictureFactory, IImageLoadServiceFactory imageLoadServiceFactory, IMessageService messageService, ISlideshowExportFactory exportFactory)
+            IPictureSelectionService pictureSelectionService, IImageLoadServiceFactory imageLoadServiceFactory, IMessageService messageService, ISlideshowExportFactory exportFactory)
         {
             this.slideshowPresenterFactory = slideshowPresenterFactory;
             this.messageService = messageService;
-            this.pictureFactory = pictureFactory;
+            this.pictureSelectionService = pictureSelectionService;
             imageLoadService = imageLoadServiceFactory.Create();
             slideshowExportFactory = exportFactory;
 
@@ -441,7 +441,7 @@ namespace BELTETRA.Organizer.Slideshow
         void View_RequestAdd(object sender, EventArgs e)
         {
             View.Cursor = Cursors.WaitCursor;
-            AddPictures(pictureFactory.Select());
+            AddPictures(pictureSelectionService.Select());
             View.Cursor = Cursors.Default;
         }
 
@@ -486,10 +486,10 @@ namespace BELTETRA.Organizer.Slideshow
             }
         }
 
-        void Canvas_StartDrag(IDrawable obj)
+        void Canvas_StartDrag(IDrawable element)
         {
             // The drag carries the model picture behind the dragged image.
-            DragDropContainer container = new DragDropContainer(new DragDrop.PictureContainer(this, pictureMap[obj as IndexAwareImage]));
+            DragDropContainer container = new DragDropContainer(new DragDrop.PictureContainer(this, pictureMap[element as IndexAwareImage]));
             View.DoDragDrop(container, DragDropEffects.All);
         }
 

@@ -32,12 +32,12 @@ namespace BELTETRA.Organizer.Slideshow
         /// <summary>
         /// The first callback registered for an id wins; later ones for the same id are ignored.
         /// </summary>
-        public void Add(Guid id, IImageLoadCallback image)
+        public void Add(Guid id, IImageLoadCallback callback)
         {
             lock (this)
             {
                 if (!callbacks.ContainsKey(id))
-                    this.callbacks.Add(id, image);
+                    this.callbacks.Add(id, callback);
             }
         }
 
