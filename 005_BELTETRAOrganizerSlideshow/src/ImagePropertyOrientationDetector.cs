@@ -24,8 +24,8 @@ namespace BELTETRA.Organizer.Slideshow
                 return Orientation.Horizontal;
 
             // Only the first byte of the value is read; the values 1 to 8 fit in it.
-            int ori = propertyItem.Value.First();
-            switch (ori)
+            int orientationValue = propertyItem.Value.First();
+            switch (orientationValue)
             {
                 case 1:
                     return Orientation.Horizontal;

@@ -44,9 +44,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             protected set
             {
                 location = value;
-                foreach (var overlay in decorations)
+                foreach (var decoration in decorations)
                 {
-                    overlay.SetLocation(location);
+                    decoration.SetLocation(location);
                 }
             }
         }
@@ -60,9 +60,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             protected set
             {
                 size = value;
-                foreach (var overlay in decorations)
+                foreach (var decoration in decorations)
                 {
-                    overlay.Resize(size);
+                    decoration.Resize(size);
                 }
             }
         }
@@ -73,9 +73,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         public void Draw(Graphics g)
         {
             InternalDraw(g);
-            foreach (var overlay in decorations)
+            foreach (var decoration in decorations)
             {
-                overlay.Draw(g);
+                decoration.Draw(g);
             }
         }
 

@@ -91,20 +91,20 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             {
                 if (MainSelectedElement != null)
                 {
-                    var mainPositon = canvas.IndexOf(MainSelectedElement);
-                    var myPosition = canvas.IndexOf(element);
-                    for (int i = 0; i < Math.Min(mainPositon, myPosition); i++)
+                    var mainPosition = canvas.IndexOf(MainSelectedElement);
+                    var elementPosition = canvas.IndexOf(element);
+                    for (int i = 0; i < Math.Min(mainPosition, elementPosition); i++)
                     {
 
                         Deselect(canvas.GetElementAt(i));
                     }
-                    for (int i = Math.Max(mainPositon, myPosition); i < canvas.ElementCount; i++)
+                    for (int i = Math.Max(mainPosition, elementPosition); i < canvas.ElementCount; i++)
                     {
                         Deselect(canvas.GetElementAt(i));
                     }
-                    if (myPosition > mainPositon)
+                    if (elementPosition > mainPosition)
                     {
-                        for (int i = mainPositon; i < myPosition; i++)
+                        for (int i = mainPosition; i < elementPosition; i++)
                         {
                             SetSelected(canvas.GetElementAt(i));
                         }
@@ -113,7 +113,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
                     {
                         // Reverse case: element at 1 and main at 4 selects 2-4. Element 1 is then
                         // inserted as the main.
-                        for (int i = myPosition + 1; i <= mainPositon; i++)
+                        for (int i = elementPosition + 1; i <= mainPosition; i++)
                         {
                             SetSelected(canvas.GetElementAt(i));
                         }

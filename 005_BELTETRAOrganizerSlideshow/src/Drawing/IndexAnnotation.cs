@@ -24,12 +24,12 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
 
         protected override void InternalDraw(System.Drawing.Graphics g)
         {
-            string i = CreateIndexText();
-            SizeF s = g.MeasureString(i, font);
+            string indexText = CreateIndexText();
+            SizeF textSize = g.MeasureString(indexText, font);
             g.DrawString(CreateIndexText(),
                 font,
                 Brushes.Black,
-                this.Left + (Width - s.Width) / 2,
+                this.Left + (Width - textSize.Width) / 2,
                 this.Bottom + 6);
         }
 

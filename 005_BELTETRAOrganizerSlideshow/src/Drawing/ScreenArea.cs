@@ -19,10 +19,10 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
 
             // Areas outside the window are washed with translucent white. The +1 in height and x
             // covers the outline's extra pixel without painting over its right edge.
-            var visibleArea = new Rectangle(Left, Top, AreaX, Height + 1);
+            var precedingArea = new Rectangle(Left, Top, AreaX, Height + 1);
             var remainingArea = new Rectangle(Left + AreaX + AreaWidth + 1, Top, Width - AreaX - AreaWidth, Height + 1);
 
-            g.FillRectangle(screenAreaBrush, visibleArea);
+            g.FillRectangle(screenAreaBrush, precedingArea);
             g.FillRectangle(screenAreaBrush, remainingArea);
         }
 
