@@ -22,7 +22,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
             this.picture = picture;
         }
 
-        public IPicture Image
+        public IPicture Picture
         {
             get
             {
@@ -64,7 +64,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
 
         protected override void InternalDragEnter(DragEventArgs e, PictureContainer container)
         {
-            var image = presenter.Map(container.Image);
+            var image = presenter.Map(container.Picture);
             // Drag mode starts only once, and only for an image already on the canvas. A picture
             // from elsewhere gets no drag mode until it is dropped.
             if (!canvas.IsInDragMode)
@@ -87,7 +87,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
         {
             // The comparison with Keys.Shift is exact, so Shift alone forces Move, while
             // Shift+Ctrl gives Copy for a picture that is not on the canvas.
-            e.Effect = GetEffect(presenter.Map(container.Image));
+            e.Effect = GetEffect(presenter.Map(container.Picture));
             var point = ConvertLocation(e);
             // Passes the drag on to the canvas as a left-button mouse drag with zero clicks.
             canvas.MouseDrag(new MouseEventArgs(MouseButtons.Left, 0, point.X, point.Y, 0));
@@ -106,7 +106,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
 
         protected override void InternalDragDrop(DragEventArgs e, PictureContainer container)
         {
-            var image = presenter.Map(container.Image);
+            var image = presenter.Map(container.Picture);
             var point = ConvertLocation(e);
             if (canvas.Contains(image))
             {
@@ -122,7 +122,7 @@ namespace BELTETRA.Organizer.Slideshow.DragDrop
         {
             // A new DiskPicture is built from the file and notes, so the canvas entry is a
             // separate object from the source picture.
-            var image = presenter.AddPicture(new DiskPicture(container.Image.FileInfo, container.Image.Notes));
+            var image = presenter.AddPicture(new DiskPicture(container.Picture.FileInfo, container.Picture.Notes));
             image.SetLocation(canvas.ApplyOffset(GetCentralPoint(point, image)));
             // Shift is read again at drop time rather than taken from the last DragOver effect.
             if (IsMoveMode())
