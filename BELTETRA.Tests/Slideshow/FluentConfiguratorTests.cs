@@ -13,7 +13,7 @@ namespace BELTETRA.Tests.Slideshow
     {
         [Theory]
         [InlineData(typeof(FluentConfigurator))]
-        [InlineData(typeof(FluentConfigurator2))]
+        [InlineData(typeof(FluentMappingsConfigurator))]
         public void InMemorySessionFactoryStoresAndReadsEntities(Type configuratorType)
         {
             Configuration configuration = ((INHibConfigurator)Activator.CreateInstance(configuratorType)).CreateConfiguration();

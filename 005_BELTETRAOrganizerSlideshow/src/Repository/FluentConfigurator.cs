@@ -23,7 +23,7 @@ namespace BELTETRA.Organizer.Slideshow.Repository
     /// <summary>
     /// Same setup, but uses the fluent class maps for pictures and shows instead of hbm files.
     /// </summary>
-    public class FluentConfigurator2 : INHibConfigurator
+    public class FluentMappingsConfigurator : INHibConfigurator
     {
         public Configuration CreateConfiguration()
         {
