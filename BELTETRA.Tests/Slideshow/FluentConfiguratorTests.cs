@@ -1,7 +1,7 @@
 using System;
 using BELTETRA.Organizer.Persistence.NHibernate;
 using BELTETRA.Organizer.Slideshow.Entities;
-using BELTETRA.Organizer.Slideshow.itor;
+using BELTETRA.Organizer.Slideshow.Repository;
 using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Tool.hbm2ddl;
@@ -13,7 +13,7 @@ namespace BELTETRA.Tests.Slideshow
     {
         [Theory]
         [InlineData(typeof(FluentConfigurator))]
-        [InlineData(typeof(FluentConfigurator2))]
+        [InlineData(typeof(FluentMappingsConfigurator))]
         public void InMemorySessionFactoryStoresAndReadsEntities(Type configuratorType)
         {
             Configuration configuration = ((INHibConfigurator)Activator.CreateInstance(configuratorType)).CreateConfiguration();

@@ -44,9 +44,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             protected set
             {
                 location = value;
-                foreach (var overlay in decorations)
+                foreach (var decoration in decorations)
                 {
-                    overlay.SetLocation(location);
+                    decoration.SetLocation(location);
                 }
             }
         }
@@ -60,9 +60,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
             protected set
             {
                 size = value;
-                foreach (var overlay in decorations)
+                foreach (var decoration in decorations)
                 {
-                    overlay.Resize(size);
+                    decoration.Resize(size);
                 }
             }
         }
@@ -73,9 +73,9 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         public void Draw(Graphics g)
         {
             InternalDraw(g);
-            foreach (var overlay in decorations)
+            foreach (var decoration in decorations)
             {
-                overlay.Draw(g);
+                decoration.Draw(g);
             }
         }
 
@@ -152,7 +152,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         /// </summary>
         public void Resize(decimal factor)
         {
-            Resize((int)(((decimal)Size.Width) * factor), (int)(((decimal)Size.Height) * factor));
+            Resize((int)(Size.Width * factor), (int)(Size.Height * factor));
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace BELTETRA.Organizer.Slideshow.Drawing
         /// </summary>
         public void Zoom(decimal factor)
         {
-            SetLocation((int)(((decimal)Left) * factor), (int)(((decimal)Top) * factor));
+            SetLocation((int)(Left * factor), (int)(Top * factor));
             Resize(factor);
         }
 

@@ -3,7 +3,7 @@ using FluentNHibernate.Cfg;
 using FluentNHibernate.Cfg.Db;
 using NHibernate.Cfg;
 
-namespace BELTETRA.Organizer.Slideshow.itor
+namespace BELTETRA.Organizer.Slideshow.Repository
 {
     /// <summary>
     /// Test configuration that uses the hbm XML mappings from this assembly against an in-memory
@@ -13,29 +13,27 @@ namespace BELTETRA.Organizer.Slideshow.itor
     {
         public Configuration CreateConfiguration()
         {
-            var cfg = Fluently.Configure()
+            return Fluently.Configure()
                 .Database(SQLiteConfiguration.Standard.InMemory())
                 .Mappings(m => m.HbmMappings.AddFromAssemblyOf<FluentConfigurator>())
                 .BuildConfiguration();
-            return cfg;
         }
     }
 
     /// <summary>
     /// Same setup, but uses the fluent class maps for pictures and shows instead of hbm files.
     /// </summary>
-    public class FluentConfigurator2 : INHibConfigurator
+    public class FluentMappingsConfigurator : INHibConfigurator
     {
         public Configuration CreateConfiguration()
         {
-            var cfg = Fluently.Configure()
+            return Fluently.Configure()
                 .Database(SQLiteConfiguration.Standard.InMemory())
                 .Mappings(m => m
                     .FluentMappings
                     .Add<PictureEntityMap>()
                     .Add<SlideshowEntityMap>())
                 .BuildConfiguration();
-            return cfg;
         }
     }
 }
