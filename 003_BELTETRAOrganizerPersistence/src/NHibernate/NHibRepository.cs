@@ -25,11 +25,11 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 
 		#region .ctor
 
-		public NHibRepository(ISession sesson, IEntityConverterBase entityConverter)
+		public NHibRepository(ISession session, IEntityConverterBase entityConverter)
 		{
-			Require.IsNotNull(sesson, "sesson");
+			Require.IsNotNull(session, "session");
 			Require.IsNotNull(entityConverter, "entityConverter");
-			session = sesson;
+			this.session = session;
 			this.entityConverter = entityConverter;
 		}
 
