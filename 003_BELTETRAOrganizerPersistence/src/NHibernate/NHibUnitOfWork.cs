@@ -19,7 +19,7 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 		/// <summary>
 		/// is this instance in disposed state
 		/// </summary>
-		bool disposing;
+		bool disposed;
 
 		public NHibUnitOfWork(
 			ISession session,
@@ -59,11 +59,11 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 		/// </summary>
 		public void Dispose()
 		{
-			if (!disposing)
+			if (!disposed)
 			{
 				// The flag is set before releasing resources, so repeated Dispose calls do
 				// nothing.
-				disposing = true;
+				disposed = true;
 				session.Transaction.Dispose();
 				session.Dispose();
 			}
