@@ -77,10 +77,10 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 		{
 			// The command runs on the session's own connection, outside NHibernate's change
 			// tracking.
-			using (IDbCommand idbcommand = session.Connection.CreateCommand())
+			using (IDbCommand dbCommand = session.Connection.CreateCommand())
 			{
-				idbcommand.CommandText = command;
-				idbcommand.ExecuteNonQuery();
+				dbCommand.CommandText = command;
+				dbCommand.ExecuteNonQuery();
 			}
 		}
 	}
