@@ -1,4 +1,3 @@
-using System.Data;
 using System.Data.SQLite;
 
 using static BELTETRA.Core.Check;
@@ -26,10 +25,9 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 
 		protected ISession CreateSession()
 		{
-			IDbConnection connection = GetConnection(); 
 			// The session is opened on a connection supplied by the base factory, so NHibernate
 			// does not open that connection itself.
-			return sessionFactory.OpenSession((System.Data.Common.DbConnection)connection);
+			return sessionFactory.OpenSession((System.Data.Common.DbConnection)GetConnection());
 		}
 
 		public override IUnitOfWork CreateUnitOfWork()
