@@ -19,7 +19,7 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 		/// <summary>
 		/// is this instance in disposed state
 		/// </summary>
-		bool disposing;
+		bool disposed;
 
 		public NHibUnitOfWork(
 			ISession session,
@@ -59,11 +59,11 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 		/// </summary>
 		public void Dispose()
 		{
-			if (!disposing)
+			if (!disposed)
 			{
 				// The flag is set before releasing resources, so repeated Dispose calls do
 				// nothing.
-				disposing = true;
+				disposed = true;
 				session.Transaction.Dispose();
 				session.Dispose();
 			}
@@ -77,10 +77,10 @@ namespace BELTETRA.Organizer.Persistence.NHibernate
 		{
 			// The command runs on the session's own connection, outside NHibernate's change
 			// tracking.
-			using (IDbCommand idbcommand = session.Connection.CreateCommand())
+			using (IDbCommand dbCommand = session.Connection.CreateCommand())
 			{
-				idbcommand.CommandText = command;
-				idbcommand.ExecuteNonQuery();
+				dbCommand.CommandText = command;
+				dbCommand.ExecuteNonQuery();
 			}
 		}
 	}
